@@ -789,7 +789,7 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Internal
                 }
 
                   
-                this.tabPageOfTask.Text = rteTaskWrapper == null ? Resources.RunnablesOfTaskTabpageCaption : Resources.RunnablesOfTaskTabpageCaption + rteTaskWrapper.Name;
+                this.tabPageOfTask.Text = rteTaskWrapper == null ? Resources.RunnablesOfTaskTabpageCaption : string.Format(Resources.RunnablesOfTaskTabpageCaption, rteTaskWrapper.Name);
                 // Selections in task detail views are cleared on every task change. This keeps
                 // multi-selection confined to one task.
                 foreach (var gridView in this.taskRunnableViews)
