@@ -177,6 +177,8 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Internal
 
             name = (this.runnable.IsDeleted) ? Resources.Deleted : this.runnable.Name;
             category = (this.runnable.IsDeleted) ? string.Empty : this.runnable.Category.ToString ();
+
+            UpdateTriggerEvents();
         }
 
         /// <summary>
