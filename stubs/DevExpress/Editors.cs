@@ -16,16 +16,10 @@ namespace DevExpress.XtraEditors.Repository
         /// <summary>Gets or sets the name.</summary>
         public string Name { get; set; }
 
-        /// <summary>Designer only.</summary>
+        // Designer only:
         public bool AutoHeight { get; set; } = true;
-
-        /// <summary>Designer only.</summary>
         public bool AllowFocused { get; set; } = true;
-
-        /// <summary>Gets the display format (designer only).</summary>
         public FormatInfo DisplayFormat { get; } = new FormatInfo();
-
-        /// <summary>Gets the edit format (designer only).</summary>
         public FormatInfo EditFormat { get; } = new FormatInfo();
 
         /// <summary>Occurs when the user changes the value in the cell editor.</summary>
@@ -58,13 +52,9 @@ namespace DevExpress.XtraEditors.Repository
         /// <summary>Gets the items of the drop-down list.</summary>
         public List<object> Items { get; } = new List<object>();
 
-        /// <summary>Gets the editor buttons (designer only).</summary>
+        // Designer only (the editor is always a drop-down list):
         public List<EditorButton> Buttons { get; } = new List<EditorButton>();
-
-        /// <summary>Designer only; the list is always a drop-down list.</summary>
         public TextEditStyles TextEditStyle { get; set; }
-
-        /// <summary>Designer only.</summary>
         public bool AutoComplete { get; set; } = true;
     }
 }
@@ -77,11 +67,7 @@ namespace DevExpress.XtraEditors.Controls
         /// <summary>Initializes a button of the given kind.</summary>
         public EditorButton(ButtonPredefines kind)
         {
-            Kind = kind;
         }
-
-        /// <summary>Gets the kind.</summary>
-        public ButtonPredefines Kind { get; }
     }
 
     /// <summary>Kinds of editor buttons.</summary>
@@ -146,17 +132,13 @@ namespace DevExpress.Utils
     /// <summary>Look and feel settings (designer only).</summary>
     public class UserLookAndFeel
     {
-        /// <summary>Designer only.</summary>
         public bool UseDefaultLookAndFeel { get; set; } = true;
-
-        /// <summary>Designer only.</summary>
         public bool UseWindowsXPTheme { get; set; }
     }
 
     /// <summary>A value format (designer only).</summary>
     public class FormatInfo
     {
-        /// <summary>Designer only.</summary>
         public FormatType FormatType { get; set; }
     }
 

@@ -35,25 +35,17 @@ namespace DevExpress.XtraGrid.Columns
         /// <summary>Gets or sets the width; the shown columns share the view's width in this proportion.</summary>
         public int Width { get; set; } = 75;
 
-        /// <summary>Gets or sets the maximum width (designer only).</summary>
-        public int MaxWidth { get; set; }
-
         /// <summary>Gets or sets the in-place editor of the column's cells.</summary>
         public RepositoryItem ColumnEdit { get; set; }
-
-        /// <summary>Gets the display format (designer only).</summary>
-        public FormatInfo DisplayFormat { get; } = new FormatInfo();
-
-        /// <summary>Gets or sets the filter mode (designer only).</summary>
-        public ColumnFilterMode FilterMode { get; set; }
-
-        /// <summary>Gets or sets the sort mode (designer only).</summary>
-        public ColumnSortMode SortMode { get; set; }
 
         /// <summary>Gets the column options.</summary>
         public OptionsColumn OptionsColumn { get; } = new OptionsColumn();
 
-        /// <summary>Gets the column filter options (designer only).</summary>
+        // Designer only:
+        public int MaxWidth { get; set; }
+        public FormatInfo DisplayFormat { get; } = new FormatInfo();
+        public ColumnFilterMode FilterMode { get; set; }
+        public ColumnSortMode SortMode { get; set; }
         public OptionsColumnFilter OptionsFilter { get; } = new OptionsColumnFilter();
 
         /// <summary>Gets or sets the filter: the view shows only the rows that fit it.</summary>
@@ -108,17 +100,14 @@ namespace DevExpress.XtraGrid.Columns
         /// <summary>Gets or sets whether the cells can be edited.</summary>
         public bool AllowEdit { get; set; } = true;
 
-        /// <summary>Gets or sets incremental search (designer only).</summary>
+        // Designer only:
         public bool AllowIncrementalSearch { get; set; } = true;
     }
 
     /// <summary>Filter options of a column (designer only).</summary>
     public class OptionsColumnFilter
     {
-        /// <summary>Designer only.</summary>
         public bool AllowAutoFilter { get; set; } = true;
-
-        /// <summary>Designer only.</summary>
         public bool AllowFilter { get; set; } = true;
     }
 }

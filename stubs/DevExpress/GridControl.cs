@@ -34,20 +34,14 @@ namespace DevExpress.XtraGrid
         /// <summary>Gets the level tree; its first node defines the detail views of master rows.</summary>
         public GridLevelTree LevelTree { get; } = new GridLevelTree();
 
-        /// <summary>Gets the repository items (designer only).</summary>
-        public List<RepositoryItem> RepositoryItems { get; } = new List<RepositoryItem>();
-
-        /// <summary>Gets the views of the grid (designer only).</summary>
-        public List<BaseView> ViewCollection { get; } = new List<BaseView>();
-
-        /// <summary>Gets the look and feel settings (designer only).</summary>
-        public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel();
-
-        /// <summary>Gets or sets whether only level-tree details are shown (designer only).</summary>
-        public bool ShowOnlyPredefinedDetails { get; set; }
-
         /// <summary>Gets or sets the controller asked for tooltips while the mouse hovers over the grid.</summary>
         public ToolTipController ToolTipController { get; set; }
+
+        // Designer only:
+        public List<RepositoryItem> RepositoryItems { get; } = new List<RepositoryItem>();
+        public List<BaseView> ViewCollection { get; } = new List<BaseView>();
+        public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel();
+        public bool ShowOnlyPredefinedDetails { get; set; }
 
         /// <summary>Gets the view that had the focus last (the main view at first).</summary>
         public BaseView FocusedView => focusedView ?? MainView;
@@ -121,7 +115,6 @@ namespace DevExpress.XtraGrid
     public enum ColumnSortMode
     {
         Default,
-        Value,
-        DisplayText
+        Value
     }
 }

@@ -70,15 +70,11 @@ namespace DevExpress.XtraGrid.Views.Base
     /// <summary>Data of a view's FocusedRowChanged.</summary>
     public class FocusedRowChangedEventArgs : EventArgs
     {
-        /// <summary>Initializes the data.</summary>
+        /// <summary>Initializes the data (the handle of the row focused before and of the focused row).</summary>
         public FocusedRowChangedEventArgs(int prevFocusedRowHandle, int focusedRowHandle)
         {
-            PrevFocusedRowHandle = prevFocusedRowHandle;
             FocusedRowHandle = focusedRowHandle;
         }
-
-        /// <summary>Gets the row focused before.</summary>
-        public int PrevFocusedRowHandle { get; }
 
         /// <summary>Gets the row focused now.</summary>
         public int FocusedRowHandle { get; }
@@ -88,7 +84,6 @@ namespace DevExpress.XtraGrid.Views.Base
     public enum ShowFilterPanelMode
     {
         Default,
-        ShowAlways,
         Never
     }
 }
@@ -166,16 +161,16 @@ namespace DevExpress.XtraGrid.Views.Grid
         public GridOptionsBehavior OptionsBehavior { get; private set; } = new GridOptionsBehavior();
 
         /// <summary>Gets the customization options (designer only).</summary>
-        public GridOptionsCustomization OptionsCustomization { get; private set; } = new GridOptionsCustomization();
+        public GridOptionsCustomization OptionsCustomization { get; } = new GridOptionsCustomization();
 
         /// <summary>Gets the detail options (designer only).</summary>
-        public GridOptionsDetail OptionsDetail { get; private set; } = new GridOptionsDetail();
+        public GridOptionsDetail OptionsDetail { get; } = new GridOptionsDetail();
 
         /// <summary>Gets the filter options (designer only).</summary>
-        public GridOptionsFilter OptionsFilter { get; private set; } = new GridOptionsFilter();
+        public GridOptionsFilter OptionsFilter { get; } = new GridOptionsFilter();
 
         /// <summary>Gets the menu options (designer only).</summary>
-        public GridOptionsMenu OptionsMenu { get; private set; } = new GridOptionsMenu();
+        public GridOptionsMenu OptionsMenu { get; } = new GridOptionsMenu();
 
         /// <summary>Gets the selection options.</summary>
         public GridOptionsSelection OptionsSelection { get; private set; } = new GridOptionsSelection();
@@ -341,7 +336,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         public GridHitInfo CalcHitInfo(Point pt)
         {
             var hi = new GridHitInfo { HitPoint = pt, RowHandle = InvalidRowHandle };
-            Point p = grid.PointToClient(GridControl.PointToScreen(pt));
+            Point p = grid.Parent == null ? Point.Empty : grid.PointToClient(GridControl.PointToScreen(pt));
             if (grid.Parent == null || !grid.Visible || !grid.ClientRectangle.Contains(p) || DetailAt(pt) != null)
             {
                 return hi;
@@ -413,8 +408,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             {
                 Name = Name, GridControl = master.GridControl, ParentView = master, SourceView = this, SourceRow = row,
                 SourceRowHandle = rowHandle, DetailHeight = DetailHeight, OptionsBehavior = OptionsBehavior,
-                OptionsCustomization = OptionsCustomization, OptionsDetail = OptionsDetail, OptionsFilter = OptionsFilter,
-                OptionsMenu = OptionsMenu, OptionsSelection = OptionsSelection, OptionsView = OptionsView,
+                OptionsSelection = OptionsSelection, OptionsView = OptionsView,
                 FocusedRowChanged = FocusedRowChanged, SelectionChanged = SelectionChanged, KeyDown = KeyDown,
                 MouseDown = MouseDown, MouseMove = MouseMove, GotFocus = GotFocus,
             };
@@ -729,6 +723,19 @@ namespace DevExpress.XtraGrid.Views.Grid
                 Invalidate();
             }
 
+            protected override bool ProcessDialogKey(Keys keyData)
+            {
+                if (keyData != Keys.Escape || !IsCurrentCellInEditMode)
+                {
+                    return base.ProcessDialogKey(keyData);
+                }
+
+                view.editColumn = null; // Escape closes the cell editor without posting and keeps the focus
+                EndEdit();
+                Focus();
+                return true;
+            }
+
             protected override void OnKeyDown(KeyEventArgs e)
             {
                 view.KeyDown?.Invoke(view, e);
@@ -751,10 +758,10 @@ namespace DevExpress.XtraGrid.Views.Grid
                 view.MouseDown?.Invoke(view, view.ToControl(e));
                 if (e.Button != MouseButtons.Left)
                 {
-                    return; // like the grid: other buttons leave focus and selection to the handlers
+                    return; // like the grid: other buttons leave the selection to the handlers
                 }
 
-                if (hit.Type == DataGridViewHitTestType.RowHeader && RowHeadersVisible)
+                if (hit.Type == DataGridViewHitTestType.RowHeader && RowHeadersVisible && e.Y - GetRowDisplayRectangle(hit.RowIndex, false).Top < RowTemplate.Height)
                 {
                     view.ToggleMasterRow(hit.RowIndex);
                 }
@@ -822,12 +829,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             protected override void OnSizeChanged(EventArgs e)
             {
                 base.OnSizeChanged(e);
-                view.LayoutDetails();
-            }
-
-            protected override void OnColumnWidthChanged(DataGridViewColumnEventArgs e)
-            {
-                base.OnColumnWidthChanged(e);
                 view.LayoutDetails();
             }
 
@@ -911,100 +912,68 @@ namespace DevExpress.XtraGrid.Views.Grid
     /// <summary>Behaviour options of a view.</summary>
     public class GridOptionsBehavior
     {
-        /// <summary>Designer only.</summary>
-        public bool AutoPopulateColumns { get; set; } = true;
-
         /// <summary>Gets or sets whether cells can be edited.</summary>
         public bool Editable { get; set; } = true;
+
+        /// <summary>Designer only.</summary>
+        public bool AutoPopulateColumns { get; set; } = true;
+    }
+
+    /// <summary>Selection options of a view.</summary>
+    public class GridOptionsSelection
+    {
+        /// <summary>Gets or sets whether several rows can be selected.</summary>
+        public bool MultiSelect { get; set; }
+
+        /// <summary>Designer only.</summary>
+        public bool EnableAppearanceFocusedCell { get; set; } = true;
+    }
+
+    /// <summary>Display options of a view; only <see cref="ShowColumnHeaders"/> is used, the rest is designer only.</summary>
+    public class GridOptionsView
+    {
+        /// <summary>Gets or sets whether column headers are shown.</summary>
+        public bool ShowColumnHeaders { get; set; } = true;
+
+        // Designer only:
+        public bool ShowAutoFilterRow { get; set; }
+        public bool ShowDetailButtons { get; set; } = true;
+        public ShowFilterPanelMode ShowFilterPanelMode { get; set; }
+        public bool ShowGroupPanel { get; set; } = true;
+        public bool ShowHorzLines { get; set; } = true;
+        public bool ShowIndicator { get; set; } = true;
     }
 
     /// <summary>Customization options of a view (designer only).</summary>
     public class GridOptionsCustomization
     {
-        /// <summary>Designer only.</summary>
         public bool AllowColumnMoving { get; set; } = true;
-
-        /// <summary>Designer only.</summary>
         public bool AllowColumnResizing { get; set; } = true;
-
-        /// <summary>Designer only.</summary>
         public bool AllowFilter { get; set; } = true;
-
-        /// <summary>Designer only.</summary>
         public bool AllowGroup { get; set; } = true;
-
-        /// <summary>Designer only.</summary>
         public bool AllowSort { get; set; } = true;
     }
 
     /// <summary>Detail options of a view (designer only).</summary>
     public class GridOptionsDetail
     {
-        /// <summary>Designer only.</summary>
         public bool EnableMasterViewMode { get; set; } = true;
-
-        /// <summary>Designer only.</summary>
         public bool ShowDetailTabs { get; set; } = true;
     }
 
     /// <summary>Filter options of a view (designer only).</summary>
     public class GridOptionsFilter
     {
-        /// <summary>Designer only.</summary>
         public bool AllowColumnMRUFilterList { get; set; } = true;
-
-        /// <summary>Designer only.</summary>
         public bool AllowFilterEditor { get; set; } = true;
-
-        /// <summary>Designer only.</summary>
         public bool AllowMRUFilterList { get; set; } = true;
     }
 
     /// <summary>Menu options of a view (designer only).</summary>
     public class GridOptionsMenu
     {
-        /// <summary>Designer only.</summary>
         public bool EnableColumnMenu { get; set; } = true;
-
-        /// <summary>Designer only.</summary>
         public bool EnableFooterMenu { get; set; } = true;
-
-        /// <summary>Designer only.</summary>
         public bool EnableGroupPanelMenu { get; set; } = true;
-    }
-
-    /// <summary>Selection options of a view.</summary>
-    public class GridOptionsSelection
-    {
-        /// <summary>Designer only.</summary>
-        public bool EnableAppearanceFocusedCell { get; set; } = true;
-
-        /// <summary>Gets or sets whether several rows can be selected.</summary>
-        public bool MultiSelect { get; set; }
-    }
-
-    /// <summary>Display options of a view.</summary>
-    public class GridOptionsView
-    {
-        /// <summary>Designer only.</summary>
-        public bool ShowAutoFilterRow { get; set; }
-
-        /// <summary>Gets or sets whether column headers are shown.</summary>
-        public bool ShowColumnHeaders { get; set; } = true;
-
-        /// <summary>Designer only.</summary>
-        public bool ShowDetailButtons { get; set; } = true;
-
-        /// <summary>Designer only.</summary>
-        public ShowFilterPanelMode ShowFilterPanelMode { get; set; }
-
-        /// <summary>Designer only.</summary>
-        public bool ShowGroupPanel { get; set; } = true;
-
-        /// <summary>Designer only.</summary>
-        public bool ShowHorzLines { get; set; } = true;
-
-        /// <summary>Designer only.</summary>
-        public bool ShowIndicator { get; set; } = true;
     }
 }

@@ -16,11 +16,6 @@ namespace DevExpress.Utils
         private readonly ToolTip toolTip = new ToolTip();
         private object shown;
 
-        /// <summary>Initializes a controller.</summary>
-        public ToolTipController()
-        {
-        }
-
         /// <summary>Initializes a controller owned by a container.</summary>
         public ToolTipController(IContainer container)
         {
@@ -59,17 +54,6 @@ namespace DevExpress.Utils
                 shown = null;
                 toolTip.Hide(control);
             }
-        }
-
-        /// <inheritdoc/>
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing)
-            {
-                toolTip.Dispose();
-            }
-
-            base.Dispose(disposing);
         }
     }
 
