@@ -14,23 +14,19 @@ namespace torneTec.SystemDesk.Host
     /// </summary>
     public class GuiCommand : IGuiCommand
     {
-        internal GuiCommand(string name, string text, string toolTip, string description, Bitmap image, Keys shortcut)
+        internal GuiCommand(string name, string text, string toolTip, Bitmap image)
         {
             Name = name;
             Text = text;
             ToolTip = toolTip;
-            Description = description;
             Image = image;
-            Shortcut = shortcut;
             Enabled = true;
         }
 
         public string Name { get; private set; }
         public string Text { get; private set; }
         public string ToolTip { get; private set; }
-        public string Description { get; private set; }
         public Bitmap Image { get; private set; }
-        public Keys Shortcut { get; private set; }
         public bool Enabled { get; set; }
 
         public event EventHandler PrimaryEventHandler;
@@ -81,7 +77,7 @@ namespace torneTec.SystemDesk.Host
             GuiCommand command = this[name];
             if (command == null)
             {
-                command = new GuiCommand(name, text, toolTip, description, image, shortcut);
+                command = new GuiCommand(name, text, toolTip, image);
                 commands.Add(name, command);
             }
             return command;

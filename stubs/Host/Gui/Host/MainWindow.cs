@@ -32,16 +32,13 @@ namespace torneTec.SystemDesk.Host
             Name = "MainWindow";
             Size = new Size(1240, 760);
             IsMdiContainer = true;
-            Tree = new TreeView { Name = "projectTree", Dock = DockStyle.Left, Width = 260, HideSelection = false, ShowNodeToolTips = true };
+            Tree = new TreeView { Name = "projectTree", Dock = DockStyle.Left, Width = 260, HideSelection = false };
             Tree.NodeMouseClick += OnNodeMouseClick;
             Tree.NodeMouseDoubleClick += (sender, e) => RunDefaultCommand(e.Node.Tag);
             var menu = new MenuStrip { Name = "mainMenu" };
             var file = new ToolStripMenuItem("&File");
             file.DropDownItems.Add("E&xit", null, (sender, e) => Close());
-            var windowMenu = new ToolStripMenuItem("&Window");
-            windowMenu.DropDownItems.Add("&Cascade", null, (sender, e) => LayoutMdi(MdiLayout.Cascade));
-            menu.Items.AddRange(new ToolStripItem[] { file, windowMenu });
-            menu.MdiWindowListItem = windowMenu;
+            menu.Items.Add(file);
             Controls.Add(new Splitter { Dock = DockStyle.Left });
             Controls.Add(Tree);
             Controls.Add(menu);
@@ -87,22 +84,22 @@ namespace torneTec.SystemDesk.Host
             {
                 foreach (SystemValue system in project.Systems)
                 {
-                    TreeNode systemNode = AddNode(Tree.Nodes, system, "System");
+                    TreeNode systemNode = AddNode(Tree.Nodes, system);
                     foreach (TopologyValue topology in system.Topologies)
                     {
-                        TreeNode topologyNode = AddNode(systemNode.Nodes, topology, "Topology");
+                        TreeNode topologyNode = AddNode(systemNode.Nodes, topology);
                         foreach (EcuInstanceValue ecu in topology.Ecus)
                         {
-                            TreeNode ecuNode = AddNode(topologyNode.Nodes, ecu, "ECU");
+                            TreeNode ecuNode = AddNode(topologyNode.Nodes, ecu);
                             foreach (EcuConfiguration configuration in ecu.EcuConfigurations)
                             {
-                                AddNode(ecuNode.Nodes, configuration, "ECU configuration");
+                                AddNode(ecuNode.Nodes, configuration);
                             }
                         }
                     }
                     foreach (EcuConfiguration configuration in system.EcuConfigurations)
                     {
-                        AddNode(systemNode.Nodes, configuration, "ECU configuration on no ECU");
+                        AddNode(systemNode.Nodes, configuration);
                     }
                 }
             }
@@ -166,9 +163,9 @@ namespace torneTec.SystemDesk.Host
             return command;
         }
 
-        private TreeNode AddNode(TreeNodeCollection parent, EntityBase entity, string kind)
+        private TreeNode AddNode(TreeNodeCollection parent, EntityBase entity)
         {
-            var node = new TreeNode(entity.Name) { Tag = entity, ToolTipText = kind };
+            var node = new TreeNode(entity.Name) { Tag = entity };
             parent.Add(node);
             nodes[entity] = node;
             entity.PropertyChanged += OnEntityPropertyChanged;
@@ -251,7 +248,7 @@ namespace torneTec.SystemDesk.Host
         {
             if (menuContext != null && !menuContext.IsDeleted)
             {
-                Guarded(menuContext.Delete);
+                menuContext.Delete();
             }
         }
 
@@ -260,20 +257,7 @@ namespace torneTec.SystemDesk.Host
             var configuration = menuContext as EcuConfiguration;
             if (configuration != null && OSBuilder != null)
             {
-                Guarded(() => OSBuilder.GenerateRunnableSchedule(configuration, true));
-            }
-        }
-
-        private void Guarded(Action action)
-        {
-            try
-            {
-                action();
-            }
-            catch (Exception exception)
-            {
-                Console.WriteLine(exception);
-                MessageBox.Show(this, exception.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                OSBuilder.GenerateRunnableSchedule(configuration, true);
             }
         }
     }
