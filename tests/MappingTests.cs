@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using torneTec.CmnEcuConfigBaseServices;
@@ -103,14 +104,19 @@ namespace torneTec.SystemDesk.Components.Tests
         }
 
         [Fact]
-        public void MapRunnableWithoutTriggerEventUnderOtherVendorRteIsRefused()
+        public void MapRunnableUnderOtherVendorRteGoesByEventAndRefusesRunnableWithoutEvent()
         {
             EcuConfiguration other = Configuration("OtherCfg");
             RunnableMappingEntitiesWrapper wrapper = Load(other);
             IRunnableWrapper s1 = Runnable(wrapper, "S1");
-            ((RteEventValue)s1.Runnable.TriggerEvents.AliveTargets.Single()).Delete();
+            IRteTaskWrapper t1 = Task(wrapper, "T1");
 
-            Task(wrapper, "T1").MapRunnable(s1);
+            t1.MapRunnable(s1);
+            Assert.Equal(new[] { "S1" }, Names(Task(Load(other), "T1")));
+
+            t1.UnmapRunnable(s1);
+            ((RteEventValue)s1.Runnable.TriggerEvents.AliveTargets.Single()).Delete();
+            t1.MapRunnable(s1);
 
             Assert.Single(RawMessage.Submitted.OfType<NoTriggerEventWarningMessage>());
             Assert.False(s1.IsMapped);
@@ -175,9 +181,16 @@ namespace torneTec.SystemDesk.Components.Tests
             Assert.Single(RawMessage.Submitted.OfType<AlreadyExistsIdentifierWarningMessage>());
             Assert.Equal(new[] { "Task_A", "Task_B" }, Load().RteTaskWrappers.Select(t => t.Name));
 
-            taskA.Name = "Fast";
             taskA.Priority = 7;
+            var exported = new List<string>();
+            foreach (ModuleConfiguration module in configuration.Modules)
+            {
+                module.PropertyChanged += (sender, e) => exported.Add(((ModuleConfiguration)sender).Name);
+            }
+
             taskA.Schedule = "NON";
+            Assert.Equal(new[] { "Os" }, exported);
+            taskA.Name = "Fast";
             taskA.SampleTime = 0.002;
             taskA.TaskType = "EXTENDED";
 
