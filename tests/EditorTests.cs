@@ -124,6 +124,9 @@ namespace torneTec.SystemDesk.Components.Tests
             configuration.OnPropertyChanged("RunnableMappingAffectorChange");
             Assert.Equal("Refresh", status.StatusText);
             status.PerformClick();
+            editor.OnModifyContextMenu(editor, null, null, Point.Empty);
+            configuration.Modules.Single(m => m.Name == "Os").OnPropertyChanged("LastModifiedUtcTime");
+            Assert.Equal(string.Empty, status.StatusText);
 
             project.Systems[0].Name = "System";
             configuration.Owner.Name = "Engine";
@@ -133,6 +136,8 @@ namespace torneTec.SystemDesk.Components.Tests
             configuration.Delete();
             Application.DoEvents();
             Assert.Empty(Windows);
+            configuration.OnPropertyChanged("RunnableMappingAffectorChange");
+            Assert.Equal(string.Empty, status.StatusText);
 
             EcuConfiguration other = Configuration("Cfg2");
             Editor.ShowRunnableMappingEditor(other);

@@ -64,6 +64,15 @@ namespace torneTec.SystemDesk.Components.Tests
         }
 
         [Fact]
+        public void LoadSkipsMappingsWithoutInstanceAndKeepsMainFunctionsBesideDroppedRunnables()
+        {
+            RunnableMappingEntitiesWrapper wrapper = Load(Configuration("StaleCfg"));
+
+            Assert.Equal(new[] { "R10a", "Main1" }, Names(Task(wrapper, "T")));
+            Assert.False(Runnable(wrapper, "Main2").IsMapped);
+        }
+
+        [Fact]
         public void AddTaskCreatesTaskWithUniqueValidName()
         {
             RunnableMappingEntitiesWrapper wrapper = Load();

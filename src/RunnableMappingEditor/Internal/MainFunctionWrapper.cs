@@ -386,9 +386,8 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Internal
         public override int GetHashCode()
         {
 
-            // Deleted runnables fall back to the reference-based hash so that they stay consistent
-            // with the Equals branch for RunnableValue.
-            return (this.runnable.IsDeleted) ? base.GetHashCode() : this.runnable.GetHashCode();
+            // Wrappers of the same runnable are equal, deleted or not, so they share its hash.
+            return this.runnable.GetHashCode();
 
         }
 

@@ -199,11 +199,10 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Internal
             {
                 try
                 {
-                    // The string is stored before parsing. A name that is not an
-                    // EnumOsTaskSchedule member throws inside the try block, so OSTask is left
-                    // unchanged while Schedule still returns the new string.
-                    this.schedule = value;
+                    // A name that is not an EnumOsTaskSchedule member throws inside the try
+                    // block, so OSTask and the stored string are both left unchanged.
                     EnumOsTaskSchedule osTaskSchedule = (EnumOsTaskSchedule)Enum.Parse(typeof(EnumOsTaskSchedule), value);
+                    this.schedule = value;
                     // Exporting happens only when the schedule really changes, which avoids an
                     // export when UpdateTask writes back the task's own value.
                     if (this.OSTask != null && this.OSTask.OsTaskSchedule != osTaskSchedule)
@@ -339,8 +338,9 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Internal
                         }
 
                         // The exact type is compared, so a wrapper of another kind that already
-                        // exists for the same runnable is not given this mapping.
-                        if (runnableWrapper.GetType() == typeof(TWrapper))
+                        // exists for the same runnable is not given this mapping; a runnable without
+                        // a component instance or SchM module gets no wrapper.
+                        if (runnableWrapper != null && runnableWrapper.GetType() == typeof(TWrapper))
                         {
                             runnableWrapper.AddRunnableMapping(mapping);
                             if (!RunnableWrappers.Contains(runnableWrapper))

@@ -125,10 +125,8 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Internal
             this.parentEditorPart.RemoveEditor(this);
 
             this.entitiesWrapper.EcuConfiguration.PropertyChanged += OnEcuConfigurationPropertyChanged;
-            if (this.CheckEcuConfiguration(this.entitiesWrapper, true))
-            {
-                this.RegisterPropertyChangeEventHandler();
-            }
+            // RefreshDataSource has already registered the module configurations' handlers.
+            this.CheckEcuConfiguration(this.entitiesWrapper, true);
 
             Application.Idle += this.AdjustSplitterPosition;
 
@@ -247,6 +245,7 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Internal
         /// </summary>
         internal void Disconnect()
         {
+            this.entitiesWrapper.EcuConfiguration.PropertyChanged -= OnEcuConfigurationPropertyChanged;
             this.UnregisterPropertyChangeEventHandler();
         }
 #region GuiCommands
@@ -1463,7 +1462,7 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Internal
         {
             // if runnableWrapper IsMainFunction then it can be used are a ShedulerMapping
             return ((wrapper.SchMConfiguration != null) && runnableWrapper.IsMainFunction) ||
-                   ((wrapper.OSConfiguration != null || wrapper.RteConfiguration != null) && runnableWrapper.IsRunnable);
+                   ((wrapper.OSConfiguration != null && wrapper.RteConfiguration != null) && runnableWrapper.IsRunnable);
         }
 
         private bool CanDragDropRunnables(List<IRunnableWrapper> runnableWrappers)

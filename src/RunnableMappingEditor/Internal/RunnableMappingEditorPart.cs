@@ -162,6 +162,7 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Internal
                     // handle is taken.
                     bitmap.MakeTransparent(Color.Magenta);
                     IntPtr Hicon = bitmap.GetHicon();
+                    bitmap.Dispose();
                     System.Drawing.Icon newIcon = System.Drawing.Icon.FromHandle(Hicon);
                     window.WindowIcon = newIcon;
                     window.Size = new Size(950, 500);

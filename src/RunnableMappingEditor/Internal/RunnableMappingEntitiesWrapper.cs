@@ -428,15 +428,9 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Internal
                             this.RunnableWrappers.Remove(runnableWrapper);
                         }
 
-                        // The task is only rebuilt from the configuration's mappings when nothing
-                        // had to be removed, so a pass that changed wrapper types or dropped
-                        // runnables keeps the current list until the next update.
-                        if (!unmapRunnables.Any())
-                        {
-                            // The mappings are ordered by PositionInTask, so the task keeps the
-                            // order stored in the RTE configuration.
-                            rteTaskMapping.CreateRunnableWrappers<RunnableWrapper, IRunnableEntityMapping>(taskGroup.OrderBy(p => p.PositionInTask));
-                        }
+                        // The mappings are ordered by PositionInTask, so the task keeps the
+                        // order stored in the RTE configuration.
+                        rteTaskMapping.CreateRunnableWrappers<RunnableWrapper, IRunnableEntityMapping>(taskGroup.OrderBy(p => p.PositionInTask));
                     }
                 }
             }
@@ -477,11 +471,8 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Internal
                             this.RunnableWrappers.Remove(runnableWrapper);
                         }
 
-                        if (!unmapRunnables.Any())
-                        {
-                            // The SchM mappings are ordered by SchMPositionInTask in the same way.
-                            rteTaskWrapper.CreateRunnableWrappers<MainFunctionWrapper, ISchMMainFunctionMapping>(taskGroup.OrderBy(p => p.SchMPositionInTask));
-                        }
+                        // The SchM mappings are ordered by SchMPositionInTask in the same way.
+                        rteTaskWrapper.CreateRunnableWrappers<MainFunctionWrapper, ISchMMainFunctionMapping>(taskGroup.OrderBy(p => p.SchMPositionInTask));
                     }
                 }
             }

@@ -464,8 +464,7 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Internal
             }
             else if (obj is RunnableValue)
             {
-                // A deleted runnable never equals a RunnableValue, matching GetHashCode, which
-                // then falls back to the wrapper's own identity.
+                // A deleted runnable never equals a RunnableValue.
                 var r = this.runnable.IsDeleted ? null : this.runnable;
                 return r == obj;
             }
@@ -481,9 +480,8 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Internal
         /// <returns></returns>
         public override int GetHashCode()
         {
-            // The hash changes if the runnable gets deleted while the wrapper sits in a hash set
-            // or dictionary, so lookups may then miss it.
-            return this.runnable.IsDeleted ? base.GetHashCode() : this.runnable.GetHashCode();
+            // Wrappers of the same runnable are equal, deleted or not, so they share its hash.
+            return this.runnable.GetHashCode();
         }
     }
 }
