@@ -1667,9 +1667,7 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Internal
         }
         private void ShowHelp()
         {
-            int toc = 97;
-            int topic = 200;
-            var helpContext = HelpManager.CreateHelpContext(toc, topic);
+            var helpContext = HelpManager.CreateHelpContext(RunnableMappingEditorComponent.MainModuleNumber, RunnableMappingEditorComponent.SubModuleNumber);
             if (helpContext != null)
             {
                 helpContext.Show();
@@ -1688,7 +1686,7 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Internal
                
                 // This shortcut deletes tasks only in the task grid view, which shares this
                 // handler with the All runnables list.
-                if(e.KeyData == (Keys.Shift | Keys.Space | Keys.Back | Keys.MButton | Keys.RButton) && sender == gridViewTasks)
+                if(e.KeyData == (Keys.Shift | Keys.Delete) && sender == gridViewTasks)
                 {
                    this.CollectSelectedTasks();
                    this.DeleteTaskGuiCommandPrimaryEventHandler(sender, e);

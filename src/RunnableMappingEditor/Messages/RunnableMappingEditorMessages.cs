@@ -17,8 +17,8 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Messages
             ModuleName = "RunnableMappingEditor";
             // All messages of this editor share module 97 and submodule 200 and are told apart by
             // MessageCode only, so new codes must stay unique.
-            MainModuleNumber = 97;
-            SubModuleNumber = 200;
+            MainModuleNumber = RunnableMappingEditorComponent.MainModuleNumber;
+            SubModuleNumber = RunnableMappingEditorComponent.SubModuleNumber;
             MessageCode = 1000;
             DialogFormat = DialogFormat.A30;
         }
@@ -37,8 +37,8 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Messages
             : base(Severity.Question)
         {
             ModuleName = "RunnableMappingEditor";
-            MainModuleNumber = 97;
-            SubModuleNumber = 200;
+            MainModuleNumber = RunnableMappingEditorComponent.MainModuleNumber;
+            SubModuleNumber = RunnableMappingEditorComponent.SubModuleNumber;
             MessageCode = 1001;
             DialogFormat = DialogFormat.A30;
         }
@@ -57,8 +57,8 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Messages
             : base(Severity.Information)
         {
             ModuleName = "RunnableMappingEditor";
-            MainModuleNumber = 97;
-            SubModuleNumber = 200;
+            MainModuleNumber = RunnableMappingEditorComponent.MainModuleNumber;
+            SubModuleNumber = RunnableMappingEditorComponent.SubModuleNumber;
             MessageCode = 1002;
             // Information and warning messages use the close dialog format, questions use A30.
             DialogFormat = DialogFormat.CloseDialog;
@@ -78,8 +78,8 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Messages
             : base(Severity.Question)
         {
             ModuleName   = "RunnableMappingEditor";
-            MainModuleNumber  = 97;
-            SubModuleNumber   = 200;
+            MainModuleNumber  = RunnableMappingEditorComponent.MainModuleNumber;
+            SubModuleNumber   = RunnableMappingEditorComponent.SubModuleNumber;
             MessageCode       = 1003;
             DialogFormat      = DialogFormat.A30;
         }
@@ -101,8 +101,8 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Messages
             : base(Severity.Warning)
         {
             ModuleName = "RunnableMappingEditor";
-            MainModuleNumber = 97;
-            SubModuleNumber = 200;
+            MainModuleNumber = RunnableMappingEditorComponent.MainModuleNumber;
+            SubModuleNumber = RunnableMappingEditorComponent.SubModuleNumber;
             MessageCode = 1004;
             DialogFormat = DialogFormat.CloseDialog;
             // The object's ToString result becomes the message parameter; a null argument throws
@@ -125,8 +125,8 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Messages
             : base(Severity.Warning)
         {
             this.ModuleName = "RunnableMappingEditor";
-            this.MainModuleNumber = 97;
-            this.SubModuleNumber = 200;
+            this.MainModuleNumber = RunnableMappingEditorComponent.MainModuleNumber;
+            this.SubModuleNumber = RunnableMappingEditorComponent.SubModuleNumber;
             this.MessageCode = 1005;
             this.DialogFormat = DialogFormat.CloseDialog;
             // linkInfo travels with the runnable text so the message can point at the file and
