@@ -101,7 +101,7 @@ namespace torneTec.SystemDesk.Components
                 {
                     // The command is created only once, so repeated starts reuse it and do not
                     // attach the primary handler a second time.
-                    mapRunnablesGuiCommand = (IGuiCommand)
+                    mapRunnablesGuiCommand =
                         barKeeper.GuiCommands.CreateOrGetContextCommand("MapRunnablesGuiCommand",
                         Resources.RunnableMappingContextMenuEntry,
                         Resources.MapRunnablesToolTip, Resources.MapRunnablesDescription,

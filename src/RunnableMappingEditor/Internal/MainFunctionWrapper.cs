@@ -349,7 +349,7 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Internal
         {
             // Reflection checks whether the configuration root exposes a RteOsInteraction
             // property, without a compile-time dependency on that root type.
-            PropertyInfo info = ((object)((ContainerBase)container).Root).GetType().GetProperty("RteOsInteraction");
+            PropertyInfo info = ((ContainerBase)container).Root.GetType().GetProperty("RteOsInteraction");
             return (info != null);
         }
 

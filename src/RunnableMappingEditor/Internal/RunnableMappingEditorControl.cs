@@ -1557,7 +1557,6 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Internal
                     info.Text = rw.RunnableTooltip;
                 }
             }
-            Point p = e.ControlMousePosition;
 
             e.Info = info;
            

@@ -186,7 +186,7 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Internal
             this.swComponentInstance = swComponentInstance;
             this.rteTaskWrapper = task;
 
-            this.runnableTooltip = (string)runnable.QualifiedName;
+            this.runnableTooltip = runnable.QualifiedName;
             this.runnableMappings = new List<IRunnableEntityMapping>();
 
             // A deleted runnable shows the localized deleted text and an empty category instead of
@@ -236,7 +236,7 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Internal
                 foreach (ObjectReference ob in this.runnable.TriggerEvents)
                 {
                     RteEventValue triggerEvent;
-                    if ((bool)ob.TryTargetAs<RteEventValue>(out triggerEvent))
+                    if (ob.TryTargetAs<RteEventValue>(out triggerEvent))
                     {
                         if (events.Length > 0)
                         {
