@@ -131,12 +131,12 @@ namespace torneTec.SystemDesk.Components
         private void GetDefaultGuiCommandForEcuConfiguration(object sender, IDefaultGuiCommands
             defaultGuiCommands, object contextObject, System.Drawing.Point point)
         {
-            EcuConfiguration frame = contextObject as EcuConfiguration;
-            if (frame != null)
+            EcuConfiguration ecuConfiguration = contextObject as EcuConfiguration;
+            if (ecuConfiguration != null)
             {
                 // The clicked configuration is stored before the enable state is computed, since
                 // that state is read from this field.
-                contextEcuConfiguration = frame;
+                contextEcuConfiguration = ecuConfiguration;
                 UpdateMapRunnablesGuiCommandEnableState();
                 defaultGuiCommands.AddDefaultGuiCommand(100, mapRunnablesGuiCommand);
             }
@@ -150,10 +150,10 @@ namespace torneTec.SystemDesk.Components
             IContextMenuItems contextMenuItems, object contextObject, System.Drawing.Point point)
         {
             // valid context
-            EcuConfiguration frame = contextObject as EcuConfiguration;
-            if (frame != null)
+            EcuConfiguration ecuConfiguration = contextObject as EcuConfiguration;
+            if (ecuConfiguration != null)
             {
-                contextEcuConfiguration = frame;
+                contextEcuConfiguration = ecuConfiguration;
                 UpdateMapRunnablesGuiCommandEnableState();
                 contextMenuItems.CreateOrGetStandardMenuItem
                     ("MapRunnablesContextMenuItem", 120000, mapRunnablesGuiCommand);

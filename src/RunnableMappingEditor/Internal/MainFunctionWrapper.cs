@@ -186,10 +186,10 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Internal
         /// </summary>
         public void UpdateTriggerEvents()
         {
-            StringBuilder retVal = new StringBuilder();
-            bool minTime = false;
+            StringBuilder events = new StringBuilder();
+            bool anyTriggerEventIsDistinct = false;
             // A value of -1 means no shortest cycle time is known, and SampleTime then shows "-1".
-            double currentTime = -1;
+            double minimalSampleTime = -1;
             if (this.runnable != null && !this.runnable.IsDeleted)
             {
                 foreach (ObjectReference obref in runnable.TriggerEvents)
@@ -197,25 +197,25 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Internal
                     RteEventValue trigger;
                     if (obref.TryTargetAs<RteEventValue>(out trigger))
                     {
-                        if (retVal.Length > 0)
+                        if (events.Length > 0)
                         {
-                            retVal.Append(", ");
+                            events.Append(", ");
                         }
 
-                        retVal.Append(trigger.Name);
+                        events.Append(trigger.Name);
 
                         TimingEventValue tevent = trigger as TimingEventValue;
                         if (tevent != null)
                         {
                             // Once any non-timing event is seen, the minimum search stops for
                             // good, so later timing events cannot restore a cycle time.
-                            if (!minTime)
+                            if (!anyTriggerEventIsDistinct)
                             {
                                 // Keeps the shortest cycle, e.g. timing events of 0.01 and 0.005
                                 // give 0.005.
-                                if (currentTime == -1 || tevent.CycleTime < currentTime)
+                                if (minimalSampleTime == -1 || tevent.CycleTime < minimalSampleTime)
                                 {
-                                    currentTime = tevent.CycleTime;
+                                    minimalSampleTime = tevent.CycleTime;
                                 }
                             }
                         }
@@ -223,16 +223,16 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Internal
                         {
                             // A trigger that is not a timing event makes the main function
                             // non-periodic, so the sample time is reset to -1.
-                            currentTime = -1;
-                            minTime = true;
+                            minimalSampleTime = -1;
+                            anyTriggerEventIsDistinct = true;
                         }
                     }
                 }
             }
-            this.triggerEvents = retVal.ToString();
+            this.triggerEvents = events.ToString();
             // Formatted with the current culture, so the decimal separator follows the user's
             // locale settings.
-            this.sampleTime = currentTime.ToString();
+            this.sampleTime = minimalSampleTime.ToString();
         }
 
         /// <summary>

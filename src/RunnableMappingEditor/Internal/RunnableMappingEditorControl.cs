@@ -32,7 +32,7 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Internal
         /// While set, mouse, drag, keyboard and command handlers do nothing until the data is
         /// refreshed.
         /// </summary>
-        private bool blocInput;
+        private bool blockInput;
 
         /// <summary>
         /// Backing value of <see cref="AvoidRefresh"/>.
@@ -431,7 +431,7 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Internal
             this.editorStatusInfoControl.StatusText = string.Empty;
 
             // A reload is the only path that lifts the input lock set by an outside change.
-            this.blocInput = false;
+            this.blockInput = false;
             this.gridViewTasks.OptionsBehavior.Editable = true;
 
             this.gridControlRunnables.Enabled = true;
@@ -467,7 +467,7 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Internal
 
         private void gridViewTasks_MouseDown(object sender, MouseEventArgs e)
         {
-            if (!(sender is GridView) || e.Button != MouseButtons.Right || blocInput)
+            if (!(sender is GridView) || e.Button != MouseButtons.Right || blockInput)
             {
                 return;
             }
@@ -536,7 +536,7 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Internal
         }
         private void gridViewTaskRunnables_MouseDown(object sender, MouseEventArgs e)
         {
-            if (!(sender is GridView) || this.parentEditorPart == null || this.parentEditorPart.RpBarKeeper == null || blocInput)
+            if (!(sender is GridView) || this.parentEditorPart == null || this.parentEditorPart.RpBarKeeper == null || blockInput)
             {
                 return;
             }
@@ -584,7 +584,7 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Internal
 
         private void gridViewRunnables_MouseDown(object sender, MouseEventArgs e)
         {
-            if (!(sender is GridView) || this.parentEditorPart == null || this.parentEditorPart.RpBarKeeper == null || blocInput)
+            if (!(sender is GridView) || this.parentEditorPart == null || this.parentEditorPart.RpBarKeeper == null || blockInput)
             {
                 return;
             }
@@ -660,7 +660,7 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Internal
             try
             {
                 autoRefreshForPropertyChanges = false;
-                if (!(sender is GridView) || e.Button != MouseButtons.Left || this.mouseDownHitInfo == null || blocInput)
+                if (!(sender is GridView) || e.Button != MouseButtons.Left || this.mouseDownHitInfo == null || blockInput)
                 {
                     return;
                 }
@@ -706,7 +706,7 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Internal
             try
             {
                 autoRefreshForPropertyChanges = false;
-                if (!(sender is GridView) || e.Button != MouseButtons.Left || this.mouseDownHitInfo == null || blocInput)
+                if (!(sender is GridView) || e.Button != MouseButtons.Left || this.mouseDownHitInfo == null || blockInput)
                 {
                     return;
                 }
@@ -802,7 +802,7 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Internal
         {
             // The buttons stay disabled while input is locked or when no row is selected in the
             // view. Callers pass null to force them off.
-            if (this.blocInput || view == null || view.SelectedRowsCount < 1)
+            if (this.blockInput || view == null || view.SelectedRowsCount < 1)
             {
                 this.buttonMoveUp.Enabled = false;
                 this.buttonMoveDown.Enabled = false;
@@ -863,7 +863,7 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Internal
             UpdateUpDownButtonState(null);
             if (this.parentEditorPart != null
                 && this.parentEditorPart.RpOSBuilder != null
-                && !blocInput)
+                && !blockInput)
             {
                 // Set default messagebox result.
                 var result = DialogResultCode.Yes;
@@ -905,7 +905,7 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Internal
             if (this.gridControlTasks.FocusedView == null
                 || !this.gridControlTasks.FocusedView.IsDetailView
                 || this.gridControlTasks.FocusedView.SourceView != this.gridViewTaskRunnables
-                || blocInput)
+                || blockInput)
             {
                 return;
             }
@@ -959,7 +959,7 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Internal
             if (this.gridControlTasks.FocusedView == null
                 || !this.gridControlTasks.FocusedView.IsDetailView
                 || this.gridControlTasks.FocusedView.SourceView != this.gridViewTaskRunnables
-                || blocInput)
+                || blockInput)
             {
                 return;
             }
@@ -1007,7 +1007,7 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Internal
         void UnmapFromTaskGuiCommandPrimaryEventHandler(object sender, EventArgs e)
         {
             AvoidRefresh = true;
-            if (this.commonBindingSourceTasks.DataSource is RunnableMappingEntitiesWrapper && !this.blocInput)
+            if (this.commonBindingSourceTasks.DataSource is RunnableMappingEntitiesWrapper && !this.blockInput)
             {
                 // Notifications are paused while the selection is unmapped one runnable at a time,
                 // then the views are refreshed once.
@@ -1032,7 +1032,7 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Internal
 
         void MapToNewTaskGuiCommandPrimaryEventHandler(object sender, EventArgs e)
         {
-            if (!this.blocInput)
+            if (!this.blockInput)
             {
                 var entitiesWrapper = this.commonBindingSourceTasks.DataSource as RunnableMappingEntitiesWrapper;
                 if (entitiesWrapper != null && this.CheckEcuConfiguration(entitiesWrapper))
@@ -1067,7 +1067,7 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Internal
 
         void AddNewTaskGuiCommandPrimaryEventHandler(object sender, EventArgs e)
         {
-            if (!this.blocInput)
+            if (!this.blockInput)
             {
                 var entitiesWrapper = this.commonBindingSourceTasks.DataSource as RunnableMappingEntitiesWrapper;
                 if (entitiesWrapper != null && this.CheckEcuConfiguration(entitiesWrapper))
@@ -1084,7 +1084,7 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Internal
 
         void DeleteTaskGuiCommandPrimaryEventHandler(object sender, EventArgs e)
         {
-            if (!this.blocInput)
+            if (!this.blockInput)
             {
                 // The tasks to delete are those gathered by the last CollectSelectedTasks, from a
                 // right-click or from the key handler.
@@ -1109,7 +1109,7 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Internal
             // The drop is refused while input is locked, when no drag from this editor is active,
             // or when the data is in another format.
             if (!(sender is GridControl) || this.senderGridView == null ||
-                !e.Data.GetDataPresent(this.editorFormat) || blocInput)
+                !e.Data.GetDataPresent(this.editorFormat) || blockInput)
             {
                 e.Effect = DragDropEffects.None;
                 return;
@@ -1157,7 +1157,7 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Internal
             this.commonBindingSourceRunnablesOfTask.RaiseListChangedEvents = false;
           
             if (!(sender is GridControl) || this.senderGridView == null ||
-                !e.Data.GetDataPresent(this.editorFormat) || blocInput)
+                !e.Data.GetDataPresent(this.editorFormat) || blockInput)
             {
                 return;
             }
@@ -1302,7 +1302,7 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Internal
         private void gridControlRunnables_DragOver(object sender, DragEventArgs e)
         {
             if (!(sender is GridControl) || this.senderGridView == null ||
-                !e.Data.GetDataPresent(this.editorFormat) || blocInput)
+                !e.Data.GetDataPresent(this.editorFormat) || blockInput)
             {
                 e.Effect = DragDropEffects.None;
                 return;
@@ -1328,7 +1328,7 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Internal
 
             if (control == null ||
                 this.senderGridView == null ||
-                !e.Data.GetDataPresent(this.editorFormat) || blocInput)
+                !e.Data.GetDataPresent(this.editorFormat) || blockInput)
             {
                 return;
             }
@@ -1376,7 +1376,7 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Internal
                         this.buttonGenerateMappings.Enabled = false;
 
                         this.UpdateUpDownButtonState(null);
-                        this.blocInput = true;
+                        this.blockInput = true;
                         this.gridViewTasks.OptionsBehavior.Editable = false;
 
                         return;

@@ -237,7 +237,7 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Internal
             {
                 // The modified flags are what ExportModule relies on to decide which modules to
                 // write back, so every wrapper that exists must be hooked here.
-                rteConfiguration.ModuleChanged += (dummy1, dummy2) =>
+                rteConfiguration.ModuleChanged += (sender, args) =>
                     {
                         isRteConfigurationModified = true;
                     };
@@ -247,7 +247,7 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Internal
             osConfiguration = CreateEcuConfigurationWrapper<IOs>(osModule, moduleManager);
             if (osConfiguration != null)
             {
-                osConfiguration.ModuleChanged += (dummy1, dummy2) =>
+                osConfiguration.ModuleChanged += (sender, args) =>
                     {
                         isOsConfigurationModified = true;
                     };
@@ -403,19 +403,19 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Internal
                 {
                     // Tasks are matched by the text of the OS task, so a mapping whose task
                     // reference names no listed task is skipped.
-                    IRteTaskWrapper rteTaskMapping = RteTaskWrappers.FirstOrDefault(p => p.OSTask.ToString() == taskGroup.Key);
-                    if (rteTaskMapping != null)
+                    IRteTaskWrapper rteTaskWrapper = RteTaskWrappers.FirstOrDefault(p => p.OSTask.ToString() == taskGroup.Key);
+                    if (rteTaskWrapper != null)
                     {
                         // These wrappers are runnables whose trigger events have gone, so they now
                         // belong in a MainFunctionWrapper; they are rebuilt with the right type
                         // and the old ones are dropped below.
-                        var mappedRunnables = rteTaskMapping.RunnableWrappers.Where(t => t.IsRunnable && !t.HasTriggerEvents).ToList();
+                        var mappedRunnables = rteTaskWrapper.RunnableWrappers.Where(t => t.IsRunnable && !t.HasTriggerEvents).ToList();
 
                         // Change the Wrapper with avoliable wrapper with new type Sample - MainFunctionWrapper to RunnableWrapper
-                        ChangeRunnableWrappers(mappedRunnables, rteTaskMapping);
+                        ChangeRunnableWrappers(mappedRunnables, rteTaskWrapper);
 
                         // Remove the unmapped Items
-                        List<IRunnableWrapper> unmapRunnables = rteTaskMapping.RunnableWrappers.Where(t => !ecuRunnableValues.Contains(t.Runnable)).ToList();
+                        List<IRunnableWrapper> unmapRunnables = rteTaskWrapper.RunnableWrappers.Where(t => !ecuRunnableValues.Contains(t.Runnable)).ToList();
 
                         // The wrappers of the old type are removed together with the runnables
                         // that no longer exist in the ECU configuration, after the replacements
@@ -424,13 +424,13 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Internal
 
                         foreach (var runnableWrapper in unmapRunnables)
                         {
-                            rteTaskMapping.RunnableWrappers.Remove(runnableWrapper);
+                            rteTaskWrapper.RunnableWrappers.Remove(runnableWrapper);
                             this.RunnableWrappers.Remove(runnableWrapper);
                         }
 
                         // The mappings are ordered by PositionInTask, so the task keeps the
                         // order stored in the RTE configuration.
-                        rteTaskMapping.CreateRunnableWrappers<RunnableWrapper, IRunnableEntityMapping>(taskGroup.OrderBy(p => p.PositionInTask));
+                        rteTaskWrapper.CreateRunnableWrappers<RunnableWrapper, IRunnableEntityMapping>(taskGroup.OrderBy(p => p.PositionInTask));
                     }
                 }
             }

@@ -438,13 +438,13 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Internal
         /// used for reflexion for compatibility purposes
         /// </summary>
         /// <param name="runnableValue"></param>
-        /// <param name="moduleConteiner"></param>
+        /// <param name="moduleContainer"></param>
         /// <param name="rteTaskWrapper"></param>
         /// <returns></returns>
-        internal static IRunnableWrapper CreateInstance(RunnableValue runnableValue, IModuleContainer moduleConteiner, RteTaskWrapper rteTaskWrapper)
+        internal static IRunnableWrapper CreateInstance(RunnableValue runnableValue, IModuleContainer moduleContainer, RteTaskWrapper rteTaskWrapper)
         {
             BindingFlags bflags = BindingFlags.Instance | BindingFlags.NonPublic;
-            object[] arguments = { runnableValue, moduleConteiner, rteTaskWrapper };
+            object[] arguments = { runnableValue, moduleContainer, rteTaskWrapper };
 
             // The constructor is internal, so the non-public binding flag is needed for Activator
             // to find it.
