@@ -4,12 +4,12 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Messages
 {
     /// <summary>
     /// Warning shown when an entered name is not a valid identifier; it is raised with severity
-    /// WARNING and answered only with OK.
+    /// Warning and answered only with OK.
     /// </summary>
     public class NoValidIdentifierWarningMessage : RawMessage
     {
         public NoValidIdentifierWarningMessage()
-            : base(Severity.WARNING)
+            : base(Severity.Warning)
         {
             ModuleName = "RunnableMappingEditor";
             MainModuleNumber = RunnableMappingEditorComponent.MainModuleNumber;
@@ -24,7 +24,7 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Messages
     public class AlreadyExistsIdentifierWarningMessage : RawMessage
     {
         public AlreadyExistsIdentifierWarningMessage()
-            : base(Severity.WARNING)
+            : base(Severity.Warning)
         {
             ModuleName = "RunnableMappingEditor";
             MainModuleNumber = RunnableMappingEditorComponent.MainModuleNumber;
@@ -40,7 +40,7 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Messages
     public class MissingSchMModuleConfigWarningMessage : RawMessage
     {
         public MissingSchMModuleConfigWarningMessage(object ecuConfiguration, string linkInfo)
-            : base(Severity.WARNING)
+            : base(Severity.Warning)
         {
             ModuleName = "RunnableMappingEditor";
             MainModuleNumber = RunnableMappingEditorComponent.MainModuleNumber;

@@ -10,14 +10,13 @@ using torneTec.SystemDesk.Libraries.DialogManager.Models;
 namespace torneTec.SystemDesk.Core
 {
     /// <summary>
-    /// Severity of a message; WARNING is the older spelling of Warning.
+    /// Severity of a message.
     /// </summary>
     public enum Severity
     {
         Information,
         Question,
         Warning,
-        WARNING = Warning,
         Error
     }
 
