@@ -15,8 +15,9 @@ using Xunit;
 namespace torneTec.SystemDesk.Components.Tests
 {
     /// <summary>
-    /// The jobs J1, J2 and J12 through the component as the host starts it (the wiring of
-    /// example/Program.cs), with the host's main window shown (run in Xvfb), on tests/Data/Editor.xml.
+    /// Start, opening and staying in step through the component as the host starts it (the
+    /// wiring of example/Program.cs), with the host's main window shown (run in Xvfb), on
+    /// tests/Data/Editor.xml.
     /// </summary>
     public class EditorTests : IDisposable
     {
@@ -54,7 +55,7 @@ namespace torneTec.SystemDesk.Components.Tests
         }
 
         [Fact]
-        public void J1_MapCommandStandsInConfigurationMenusEnabledOnlyWithEcuAndSystem()
+        public void MapCommandStandsInConfigurationMenusEnabledOnlyWithEcuAndSystem()
         {
             EcuConfiguration loose = project.Systems[0].EcuConfigurations.Single();
 
@@ -68,7 +69,7 @@ namespace torneTec.SystemDesk.Components.Tests
         }
 
         [Fact]
-        public void J2_OpeningGivesOneCaptionedWindowPerConfigurationAndBringsItToFront()
+        public void OpeningGivesOneCaptionedWindowPerConfigurationAndBringsItToFront()
         {
             EcuConfiguration configuration = Configuration("Cfg");
             mainWindow.PropertyInspector.SetSelectedObject(project);
@@ -100,7 +101,7 @@ namespace torneTec.SystemDesk.Components.Tests
         }
 
         [Fact]
-        public void J12_OutsideChangeLocksUntilRefreshRenameRenewsCaptionDeletionCloses()
+        public void OutsideChangeLocksUntilRefreshRenameRenewsCaptionDeletionCloses()
         {
             EcuConfiguration configuration = Configuration("Cfg");
             Editor.ShowRunnableMappingEditor(configuration);

@@ -20,7 +20,7 @@ using Xunit;
 namespace torneTec.SystemDesk.Components.Tests
 {
     /// <summary>
-    /// The mapping jobs J3 to J11 through the editor's entities wrapper, as the editor control
+    /// The mapping jobs through the editor's entities wrapper, as the editor control
     /// creates it, on tests/Data/Mapping.xml; persistence is checked by a new wrapper on the same
     /// configuration.
     /// </summary>
