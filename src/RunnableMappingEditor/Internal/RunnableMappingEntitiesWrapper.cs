@@ -321,8 +321,10 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Internal
             List<SIB.RunnableValue> ecuRunnableValues = EcuConfigurationAllRunnables;
 
             // Find the Runnables which are not mapped to any task
-            var unmappedRunnables = ecuRunnableValues.Select(ecuRunnableValue => new { ecuRunnableValue, hasRunnable = RunnableWrappers.Count > 0 && RunnableWrappers.Select(t => t.Runnable).Any(t => t == ecuRunnableValue) })
-                .Where(e => !e.hasRunnable).Select(e => e.ecuRunnableValue).ToList();
+            var unmappedRunnables = (from ecuRunnableValue in ecuRunnableValues
+                                     let hasRunnable = RunnableWrappers.Count > 0 && RunnableWrappers.Select(t => t.Runnable).Any(t => t == ecuRunnableValue)
+                                     where !hasRunnable
+                                     select ecuRunnableValue).ToList();
 
             AddRunnables(unmappedRunnables);
         }
@@ -376,8 +378,10 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Internal
 
             // Wrappers whose runnable is gone from the ECU configuration are removed from the flat
             // list; task lists were already cleaned in the mapping passes.
-            var runnables = RunnableWrappers.Select(t => t.Runnable).Select(runnableValue => new { runnableValue, hasRunnable = ecuRunnableValues.Any(t => t == runnableValue) })
-                .Where(e => !e.hasRunnable).Select(e => e.runnableValue).ToList();
+            var runnables = (from runnableValue in RunnableWrappers.Select(t => t.Runnable)
+                             let hasRunnable = ecuRunnableValues.Any(t => t == runnableValue)
+                             where !hasRunnable
+                             select runnableValue).ToList();
 
             foreach (var runnable in runnables)
             {
