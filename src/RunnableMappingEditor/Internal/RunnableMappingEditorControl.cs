@@ -1666,7 +1666,7 @@ namespace torneTec.SystemDesk.Components.RunnableMappingEditor.Internal
         }
         private void ShowHelp()
         {
-            var helpContext = HelpManager.CreateHelpContext(RunnableMappingEditorComponent.MainModuleNumber, RunnableMappingEditorComponent.SubModuleNumber);
+            var helpContext = RunnableMappingEditorComponent.CreateHelpContext();
             if (helpContext != null)
             {
                 helpContext.Show();
